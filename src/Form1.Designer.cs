@@ -5,7 +5,7 @@ using System.IO;
 using System.Drawing;
 
 namespace Memoma2010_0122 {
-    class Form1 : FormC{
+    public class Form1 : FormC{
         /// <summary>
         /// 必要なデザイナ変数です。
         /// </summary>
@@ -293,7 +293,7 @@ namespace Memoma2010_0122 {
         #region SaveAll
         private void saveAllToolStripMenuItem_Click(object sender, EventArgs e) {
             foreach (Memo m in memoDB.Memos) {
-                System.IO.StreamWriter sw = new System.IO.StreamWriter(textDataFolderPath + "\\" + m.FileName);
+                System.IO.StreamWriter sw = new System.IO.StreamWriter(Path.Combine(textDataFolderPath, m.FileName));
                 sw.Write(m.Text);
                 sw.Flush();
                 sw.Close();
@@ -375,6 +375,9 @@ namespace Memoma2010_0122 {
         #endregion
 
         public void AddToClip(List<Memo> memos) {
+            foreach (Memo m in memos) {
+                formClip.AddMemo(m);
+            }
         }
 
         private void keyWordManagerToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -383,18 +386,15 @@ namespace Memoma2010_0122 {
         }
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e) {
-            foreach (Form c in this.MdiChildren) {
-                if (c.GetType() == typeof(FormQuickNote)) {
-                    c.Close();
-                }
-            }
+            // The open QuickNotes have already saved: an MDI parent raises each child's
+            // FormClosing before its own.
             formClip.selectedItemOverWrite();
             formList.selectedItemOverWrite();
             formClip.SaveClip();
         }
 
         private void Form1_SizeChanged(object sender, EventArgs e) {
-            if (IsKeepFinderClipOption) {
+            if (IsKeepFinderClipOption && formList != null) {
                 KeepFinderClip64();
             }
 

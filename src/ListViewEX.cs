@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using CommentObject;
-using MemomaObject;
 
 namespace Memoma2010_0122
 {

@@ -41,7 +41,7 @@ namespace Memoma2010_0122 {
             // The file keeps its name on the move, so a same-named file already in the recycle
             // folder makes File.Move throw, and the memo is then gone from the list but not from
             // disk.
-            File.Move(textFolderPath + @"\" + FileName, recycleFolderPath + @"\" + FileName);
+            File.Move(Path.Combine(textFolderPath, FileName), Path.Combine(recycleFolderPath, FileName));
         }
         public void SaveMemo() {
         }
@@ -49,7 +49,7 @@ namespace Memoma2010_0122 {
         internal void OverWright(string textDataFolderPath) {
             // Overwrites the file with the whole text; a memo with no FileName yet has not been
             // saved with AddSave and would write to the folder path itself.
-            System.IO.StreamWriter sw = new System.IO.StreamWriter(textDataFolderPath + "\\" + FileName);
+            System.IO.StreamWriter sw = new System.IO.StreamWriter(Path.Combine(textDataFolderPath, FileName));
             sw.Write(Text);
             sw.Flush();
             sw.Close();

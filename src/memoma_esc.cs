@@ -49,7 +49,7 @@ namespace Memoma2010_0122
             {
                 throw new FieldAccessException("Folder Name is empty.");
             }
-            if (!Directory.Exists(ExePath + "\\" + folderName))
+            if (!Directory.Exists(Path.Combine(ExePath, folderName)))
             {
                 Directory.CreateDirectory(folderName);
             }
@@ -62,9 +62,9 @@ namespace Memoma2010_0122
                 // Gives names like "2010_0122_1530_45123": year, month and day, hour and minute,
                 // then seconds and milliseconds.
                 initFilename = getYearMonthDateMinuteSecondMS();
-            } while (File.Exists(folderName + "\\" + initFilename + "." + extention));
+            } while (File.Exists(Path.Combine(folderName, initFilename + "." + extention)));
 
-            return folderName + "\\" + initFilename + "." + extention;
+            return Path.Combine(folderName, initFilename + "." + extention);
         }
 
 
@@ -105,7 +105,7 @@ namespace Memoma2010_0122
         {
             get
             {
-                // Returned without a trailing separator, so callers add "\\" themselves.
+                // Returned without a trailing separator, so callers join it with Path.Combine.
                 return Path.GetDirectoryName(Application.ExecutablePath);
             }
         }
