@@ -17,26 +17,29 @@ namespace Memoma.Tests
         }
 
         /// <summary>
-        /// Runs the answer once the dialog is up, from inside its modal loop.
+        /// Runs the answer once the dialog is up, from inside its modal loop. A dialog that its
+        /// buttons could not end is ended with Abort, so the test fails instead of hanging.
         /// </summary>
         private static void Answer(FormKeyWordManager manager, Action answer)
         {
             Timer timer = new Timer();
             timer.Interval = 50;
             timer.Tick += delegate {
-                if (!manager.Visible) return;
+                if (!manager.Modal) return;
                 timer.Stop();
                 answer();
+                if (manager.DialogResult == DialogResult.None) manager.DialogResult = DialogResult.Abort;
             };
             timer.Start();
         }
 
         [Fact]
-        public void CheckedKeywordsOfTwoTabsAreInsertedAtTheCaretAndCancelInsertsNothing()
+        public void CheckedKeywordsOfTwoTabsAreInsertedAtTheCaretEvenAfterTheMenuShowedItAndCancelInsertsNothing()
         {
             File.WriteAllText("Finder.ini", "a\nfruit\\b\nfruit\\c\n");
             Form1 f = Start();
             FormKeyWordManager manager = f.formKeyWordManager;
+            Click(MainMenu(f), "KeyWordManager");
             FormQuickNote note = OpenNote(f, "QuickNote");
             Editor(note).Text = "[]";
             Editor(note).Select(1, 0);
