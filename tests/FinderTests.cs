@@ -109,23 +109,25 @@ namespace Memoma.Tests
             return string.Join(" ", tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
         }
 
+        private static void CopyFirstTwoRoots(TreeViewEX tree)
+        {
+            tree.SelectedNode = tree.Nodes[0];
+            tree.CopyNode();
+            tree.SelectedNode = tree.Nodes[1];
+            tree.CopyNode();
+        }
+
         [Fact]
         public void PastePrevPutsTheLastCopiedFirstAndPasteNextKeepsTheCopyOrder()
         {
             File.WriteAllText("Finder.ini", "x\ny\ns\nt\n");
             TreeViewEX tree = new TreeViewEX();
-            tree.SelectedNode = tree.Nodes[0];
-            tree.CopyNode();
-            tree.SelectedNode = tree.Nodes[1];
-            tree.CopyNode();
+            CopyFirstTwoRoots(tree);
             tree.SelectedNode = tree.Nodes[3];
             tree.PastePrev();
             Assert.Equal("x y s y x t", Roots(tree));
 
-            tree.SelectedNode = tree.Nodes[0];
-            tree.CopyNode();
-            tree.SelectedNode = tree.Nodes[1];
-            tree.CopyNode();
+            CopyFirstTwoRoots(tree);
             tree.SelectedNode = tree.Nodes[0];
             tree.PasteNext();
             Assert.Equal("x x y y s y x t", Roots(tree));
