@@ -254,13 +254,15 @@ namespace Memoma2010_0122 {
             catch {
                 MessageBox.Show("TextDataFolderCreationError");
             }
-            foreach (string path in System.IO.Directory.GetFiles(textDataFolderPath)) {
-                if (System.IO.Path.GetExtension(path) == ".txt") {
-                    System.IO.StreamReader sr = new System.IO.StreamReader(path);
-                    string s = sr.ReadToEnd();
-                    sr.Close();
-                    Memo m = new Memo(s, System.IO.Path.GetFileName(path));
-                    memoDB.Add(m);
+            if (System.IO.Directory.Exists(textDataFolderPath)) {
+                foreach (string path in System.IO.Directory.GetFiles(textDataFolderPath)) {
+                    if (System.IO.Path.GetExtension(path) == ".txt") {
+                        System.IO.StreamReader sr = new System.IO.StreamReader(path);
+                        string s = sr.ReadToEnd();
+                        sr.Close();
+                        Memo m = new Memo(s, System.IO.Path.GetFileName(path));
+                        memoDB.Add(m);
+                    }
                 }
             }
 

@@ -9,10 +9,18 @@ namespace Memoma2010_0122
     class MemoPoint : CheckBox
     {
 
+        private Memo memo;
         public Memo Memo
         {
-            get;
-            set;
+            get { return memo; }
+            set
+            {
+                memo = value;
+                if (memo != null)
+                {
+                    this.toolTip.SetToolTip(this, memo.Text);
+                }
+            }
         }
 
         public List<Memo> Connected
@@ -49,7 +57,7 @@ namespace Memoma2010_0122
             {
                 throw new FieldAccessException("Folder Name is empty.");
             }
-            if (!Directory.Exists(Path.Combine(ExePath, folderName)))
+            if (!Directory.Exists(folderName))
             {
                 Directory.CreateDirectory(folderName);
             }

@@ -47,6 +47,24 @@ namespace Memoma.Tests
         }
 
         [Fact]
+        public void NoteIsSavedInTheWorkingFolderWhenOnlyTheExecutableFolderHoldsTextdata()
+        {
+            string besideExe = Path.Combine(IOtools.ExePath, "textdata");
+            bool made = !Directory.Exists(besideExe);
+            Directory.CreateDirectory(besideExe);
+            try {
+                Form1 f = Start();
+                Directory.Delete("textdata", true);
+                FormQuickNote note = OpenNote(f, "QuickNote");
+                Editor(note).AppendText("kept");
+                Click(note.MainMenuStrip, "保存して閉じる");
+                Assert.EndsWith("kept", MemoFileTexts().Single());
+            } finally {
+                if (made) Directory.Delete(besideExe, true);
+            }
+        }
+
+        [Fact]
         public void DiscardedAndEmptyNotesSaveNothing()
         {
             Form1 f = Start();
