@@ -314,8 +314,7 @@ namespace Memoma2010_0122 {
             int distance = 999999;
             FormPickUp closestForm = null;
 
-            foreach (Form c in this.MdiChildren) {
-                FormC f = (FormC)c;
+            foreach (Form f in this.MdiChildren) {
                 if (f.GetType() == typeof(FormPickUp)) {
                     int d = MHDistance(f.Location, sender.Location);
                     if (d < distance) {
