@@ -408,21 +408,21 @@ class TreeViewEX : TreeView
 
         TreeNode prev = SelectedNode.PrevNode;
         TreeNode before = SelectedNode;
-        TreeNode root = SelectedNode.Parent;
+        TreeNode parent = SelectedNode.Parent;
 
         // The node is removed first. prev.Index then gives the slot where it goes back in, ahead
         // of its former previous sibling.
         before.Remove();
 
 
-        if (root == null) {
+        if (parent == null) {
             Nodes.Insert(prev.Index, before);
             SelectedNode = before;
             SaveTreeNodesToIniFile();
             return;
         }
 
-        root.Nodes.Insert(prev.Index, before);
+        parent.Nodes.Insert(prev.Index, before);
         SelectedNode = before;
         SaveTreeNodesToIniFile();
         return;
@@ -436,19 +436,19 @@ class TreeViewEX : TreeView
 
         TreeNode after = SelectedNode;
         TreeNode before = SelectedNode.NextNode;
-        TreeNode root = SelectedNode.Parent;
+        TreeNode parent = SelectedNode.Parent;
 
         // The next sibling is moved instead of the selection. It is reinserted at the selection's
         // index, which swaps the two nodes.
         before.Remove();
 
-        if (root == null) {
+        if (parent == null) {
             Nodes.Insert(after.Index, before);
             SelectedNode = after;
             SaveTreeNodesToIniFile();
             return;
         }
-        root.Nodes.Insert(after.Index, before);
+        parent.Nodes.Insert(after.Index, before);
         SelectedNode = after;
         SaveTreeNodesToIniFile();
         return;
