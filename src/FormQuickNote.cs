@@ -149,7 +149,7 @@ namespace Memoma2010_0122
         }
 
         /// <summary>
-        /// Keywords are appended after the date stamp that the base constructor may already have
+        /// Keywords are appended after the date stamp that the chained constructor may already have
         /// written, each followed by one space. The caret is then put at the end so typing
         /// continues after them.
         /// </summary>
